@@ -173,7 +173,8 @@ namespace UnityEngine
         public static void Start()
         {
             var starting = Behaviours().Where(b => !b.started).ToList();
-            starting.ForEach(b => Call(b, "Awake"));
+            foreach (var behaviour in starting)
+                Call(behaviour, "Awake");
             foreach (var behaviour in starting)
             {
                 behaviour.started = true;
