@@ -20,6 +20,8 @@ public class BattleTests
 
     static int Clones(string prefab) => PlayerLoop.objects.Count(o => o.name == prefab + "(Clone)");
 
+    static Vector2 Position(string prefab) => PlayerLoop.objects.Single(o => o.name == prefab + "(Clone)").transform.position;
+
     [Fact]
     public void StartCreatesThePlayersAndTheFirstFrameGivesIncome()
     {
@@ -107,19 +109,23 @@ public class BattleTests
         opponent.points = -1000000;
         scene.Press("0");
 
-        int pointsBefore = 0;
+        var size = new Vector2(0.7f, 1.5f);
+        int pointsBefore = 0, fightFrames = 0;
         for (int i = 0; i < 600 && Clones("Unit1") == 1; i++)
         {
             pointsBefore = scene.game.GetPlayer().points;
             scene.Run(1);
+            if (Clones("Unit1") == 1 && Util.OverlapBox(Position("Unit0"), Position("Unit1"), size, size))
+                fightFrames++;
         }
-        // The opponent's unit (health 3) falls first; ours (health 5) fights on, and its kill is worth 1.
+        // The opponent's unit (health 3) falls first, after 3/4 s (45 frames) of damage 4 a second;
+        // ours (health 5) fights on, and its kill is worth 1.
+        Assert.InRange(fightFrames, 45, 48);
         Assert.Equal(0, Clones("Unit1"));
         Assert.Equal(1, Clones("Unit0"));
         Assert.Equal(pointsBefore + 1, scene.game.GetPlayer().points);
         Assert.Equal(20, scene.healthbars[0].Health);
 
-        var size = new Vector2(0.7f, 1.5f);
         Assert.True(Util.OverlapBox(new Vector2(0, 0), new Vector2(0.69f, 1.49f), size, size));
         foreach (var touching in new[] { new Vector2(0.7f, 0), new Vector2(-0.7f, 0), new Vector2(0, 1.5f), new Vector2(0, -1.5f) })
             Assert.False(Util.OverlapBox(new Vector2(0, 0), touching, size, size));

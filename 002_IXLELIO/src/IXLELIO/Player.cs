@@ -140,10 +140,9 @@ namespace IXLELIO
                         new Vector2(0.7f, 1.5f),
                         new Vector2(0.7f, 1.5f)))
                     {
-                        // Damage is per second and is scaled by frame time. Both sides lose health
-                        // in the same step, so each pair trades hits evenly.
+                        // Damage is per second and is scaled by frame time. Each side's Update hits
+                        // only its own unit, so each pair trades hits once a frame.
                         unit.stats.health -= otherUnit.stats.damage * Time.deltaTime;
-                        otherUnit.stats.health -= unit.stats.damage * Time.deltaTime;
 
                         inCombat = true;
                     }
