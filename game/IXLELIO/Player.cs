@@ -116,11 +116,11 @@ namespace IXLELIO
                 var unit = units[i];
                 // This is the opposing player. Kill rewards go to them, and only their units are
                 // checked for overlap.
-                var player = game.GetPlayer(game.GetPlayer() == this ? false : true);
+                var otherPlayer = game.GetPlayer(game.GetPlayer() == this ? false : true);
 
                 if (unit.stats.health <= 0)
                 {
-                    player.points += unit.stats.value;
+                    otherPlayer.points += unit.stats.value;
                     game.RemoveVisual(unit.visual);
                     units.Remove(unit);
                     // The break leaves this loop once the list changes. The remaining units wait
@@ -128,11 +128,9 @@ namespace IXLELIO
                     break;
                 }
 
-
-                var side = player;
                 bool inCombat = false;
 
-                foreach (var otherUnit in side.units)
+                foreach (var otherUnit in otherPlayer.units)
                 {
                     if (Utils.Util.OverlapBox(
                         unit.position,
